@@ -13,9 +13,6 @@ public class HealthbarScript : MonoBehaviour
 	}
 	private void Update()
 	{
-        HealthbarFront.GetComponent<RawImage>().transform.localScale = new Vector3(Health / MaxHealth, 1f, 1f);
-        HealthText.text = Health + " / " + MaxHealth;
-
         if (Health <= 0)
         {
             Health = 0;
@@ -24,5 +21,8 @@ public class HealthbarScript : MonoBehaviour
         {
             Health = MaxHealth;
         }
+
+        HealthbarFront.GetComponent<RawImage>().transform.localScale = new Vector3(Health / MaxHealth, 1f, 1f);
+        HealthText.text = Health + " / " + MaxHealth;
 	}
 }

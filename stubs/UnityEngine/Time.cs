@@ -1,0 +1,14 @@
+// Stand-in for the Unity engine: every frame is one fixed step, times timeScale; 0 pauses.
+namespace UnityEngine
+{
+    public static class Time
+    {
+        public const float FrameStep = 0.02f;
+        public static float timeScale = 1;
+
+        public static float deltaTime
+        {
+            get { return FrameStep * timeScale; }
+        }
+    }
+}
