@@ -80,7 +80,7 @@ namespace UnityEngine
                 SceneToLoad = null;
                 foreach (GameObject O in Objects)
                 {
-                    O.IsDestroyed = true;
+                    MarkDestroyed(O);
                 }
                 Objects.Clear();
                 Contacts.Clear();
@@ -88,9 +88,18 @@ namespace UnityEngine
             }
         }
 
-        static void DestroyTree(GameObject obj)
+        static void MarkDestroyed(GameObject obj)
         {
             obj.IsDestroyed = true;
+            foreach (Component C in obj.GetComponents())
+            {
+                C.IsDestroyed = true;
+            }
+        }
+
+        static void DestroyTree(GameObject obj)
+        {
+            MarkDestroyed(obj);
             foreach (Transform Child in obj.transform.GetChildren())
             {
                 DestroyTree(Child.gameObject);
