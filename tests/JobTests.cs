@@ -123,6 +123,14 @@ public class JobTests
         Input.SetAxis("Jump", 0);
         Assert.True(Play.FramesUntil(() => Mana.Health == 100, 500));
         Assert.InRange(Player.position.y, Start.y - 0.1f, Start.y + 0.1f);
+        HealthbarScript Health = Play.Bar(M.Player.GetComponent<PlayerScript>().Healthbar);
+        Health.Health = 50;
+        Time.FrameStep = 0.005f; // 200 frames a second: keys pressed on a frame where the logic waits still count
+        Input.PressKey(KeyCode.F);
+        Input.PressKey(KeyCode.G);
+        Play.Frames(3);
+        Assert.Equal(60, Health.Health);
+        Assert.True(M.Player.GetComponent<RagdollTimer>().HasEnabledRagdollTimer);
     }
 
     [Fact]
@@ -141,6 +149,15 @@ public class JobTests
         Input.PressMouseButton(1);
         Play.Frames(2);
         Assert.True(GameObject.FindGameObjectWithTag("Explosive").GetComponent<Rigidbody2D>().velocity.x > 4.5f);
+        int Projectiles = GameObject.FindGameObjectsWithTag("PlayerProjectile").Length;
+        int Grenades = GameObject.FindGameObjectsWithTag("Explosive").Length;
+        Time.FrameStep = 0.005f; // 200 frames a second: a click on a frame where the logic waits still fires
+        Input.PressMouseButton(0);
+        Input.PressMouseButton(1);
+        Play.Frames(3);
+        Assert.Equal(Projectiles + 1, GameObject.FindGameObjectsWithTag("PlayerProjectile").Length);
+        Assert.Equal(Grenades + 1, GameObject.FindGameObjectsWithTag("Explosive").Length);
+        Time.FrameStep = 0.02f;
         GameObject GunObject = Gun.gameObject;
         Input.PressKey(KeyCode.G);
         Play.Frames(3);

@@ -11,6 +11,7 @@ public static class Play
     {
         Random.InitState(Seed);
         Time.timeScale = 1;
+        Time.FrameStep = 0.02f;
         Input.ResetInputAxes();
         Input.mousePosition = new Vector3(0, 0, 0);
         SceneManager.RegisterScene(0, Scene0.Build);

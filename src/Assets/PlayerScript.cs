@@ -39,6 +39,8 @@ public class PlayerScript : MonoBehaviour
 	}
 
 	float playerlogictimer = 0.01f;
+	private bool IsHealKeyDown = false; //Keys pressed are kept until the player logic runs
+	private bool IsRagdollKeyDown = false;
 	void PlayerLogic()
 	{
 		Horizontal = Input.GetAxis("Horizontal");
@@ -151,13 +153,15 @@ public class PlayerScript : MonoBehaviour
 
 
 
-		if (Input.GetKeyDown(KeyCode.F))
+		if (IsHealKeyDown)
 		{
+			IsHealKeyDown = false;
 			Healthbar.GetComponent<HealthbarScript>().Health += 10;
 		}
 
-		if (Input.GetKeyDown(KeyCode.G))
+		if (IsRagdollKeyDown)
 		{
+			IsRagdollKeyDown = false;
 			OnRagdollStart();
 		}
 
@@ -170,6 +174,12 @@ public class PlayerScript : MonoBehaviour
     private void Update()
     {
 		GoldText.text = "Gold: " + Gold;
+
+		if (Time.timeScale > 0) //Not the keys pressed while paused
+		{
+			IsHealKeyDown = IsHealKeyDown || Input.GetKeyDown(KeyCode.F);
+			IsRagdollKeyDown = IsRagdollKeyDown || Input.GetKeyDown(KeyCode.G);
+		}
 
         playerlogictimer -= Time.deltaTime;
         if (playerlogictimer <= 0)

@@ -3,6 +3,8 @@ using UnityEngine;
 public class PlayerWeaponScript : MonoBehaviour
 {
     private float WeaponLogicTimer = 0.01f;
+    private bool IsFireClicked = false; //Clicks are kept until the weapon logic runs
+    private bool IsThrowClicked = false;
 
     public GameObject PlayerGameobject;
     public GameObject GrenadePrefab;
@@ -38,8 +40,9 @@ public class PlayerWeaponScript : MonoBehaviour
         
         transform.position=GunPosition; //Position the gun
 
-        if (Input.GetMouseButtonDown(0)) //Fire weapon
+        if (IsFireClicked) //Fire weapon
         {
+            IsFireClicked=false;
             Vector3 ProjectileSpawnPosition = transform.position-(transform.up*0.4f);
             GameObject Projectile = Instantiate(ProjectilePrefab,ProjectileSpawnPosition,Quaternion.identity,null); //Spawn the projectile prefab
             Projectile.tag="PlayerProjectile";
@@ -47,8 +50,9 @@ public class PlayerWeaponScript : MonoBehaviour
             Projectile.GetComponent<Rigidbody2D>().velocity=-(transform.up*5f); //Give it speed
         }
 
-        if (Input.GetMouseButtonDown(1)) //Throw grenade
+        if (IsThrowClicked) //Throw grenade
         {
+            IsThrowClicked=false;
             Vector3 GrenadeSpawnPosition = transform.position-(transform.up*0.5f);
             GameObject Grenade = Instantiate(GrenadePrefab,GrenadeSpawnPosition,Quaternion.identity,null); //Spawn the grenade prefab
             Grenade.transform.up=transform.up; //Aim grenade
@@ -65,6 +69,12 @@ public class PlayerWeaponScript : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        if (Time.timeScale>0) //Not the clicks made while paused
+        {
+            IsFireClicked=IsFireClicked||Input.GetMouseButtonDown(0);
+            IsThrowClicked=IsThrowClicked||Input.GetMouseButtonDown(1);
+        }
+
         WeaponLogicTimer-=Time.deltaTime;
         if (WeaponLogicTimer<=0)
         {
