@@ -277,9 +277,9 @@ public class GameManager : MonoBehaviour
 
 	private void GenerateRandomPrefabs(int min, int max, int[] PrefabTextures, int MinWidthOffset, int MaxWidthOffset, int MinHeightOffset, int MaxHeightOffset)
 	{
-		int AmountOfGoldCaves = Random.Range(min, max);
+		int AmountOfPrefabs = Random.Range(min, max);
 		int i = 0;
-		for (i = 0; i < AmountOfGoldCaves; i++)
+		for (i = 0; i < AmountOfPrefabs; i++)
 		{
 			int RandomNo = Random.Range(0, PrefabTextures.Length);
 			int PrefabTextureNo = PrefabTextures[RandomNo];
@@ -293,7 +293,7 @@ public class GameManager : MonoBehaviour
     {
 		GenerateTileMap();
 
-		int[] GoldBlockPrefabs_ = new int[]
+		int[] GoldBlockPrefabs = new int[]
 		{
 			12,
 			13,
@@ -310,7 +310,7 @@ public class GameManager : MonoBehaviour
 			24,
 			25,
 		};
-		int[] DiamondBlockPrefabs_ = new int[]
+		int[] DiamondBlockPrefabs = new int[]
 		{
 			7,
 			8,
@@ -318,7 +318,7 @@ public class GameManager : MonoBehaviour
 			10,
 			11,
 		};
-		int[] ClayLakePrefabs_ = new int[]
+		int[] ClayLakePrefabs = new int[]
 		{
 			0,
 			1,
@@ -336,7 +336,7 @@ public class GameManager : MonoBehaviour
 			32,
 			33,
 		};
-		int[] MountainPrefabs_ = new int[]
+		int[] MountainPrefabs = new int[]
 		{
 			34,
 			35,
@@ -346,7 +346,7 @@ public class GameManager : MonoBehaviour
 			39,
 			40,
 		};
-		int[] CastlePrefabs_ = new int[]
+		int[] CastlePrefabs = new int[]
 		{
 			42,
 			43,
@@ -354,19 +354,19 @@ public class GameManager : MonoBehaviour
 			45,
 			46,
 		};
-		int[] PyramidPrefabs_ = new int[]
+		int[] PyramidPrefabs = new int[]
 		{
 			41,
 		};
 
-		GenerateRandomPrefabs(2, 4, MountainPrefabs_, 0, 0, Height - HeightOffsetDown - 12, HeightOffsetDown - 12);
-		GenerateRandomPrefabs(80, 140, GoldBlockPrefabs_, 0, 0, 0, HeightOffsetDown);
-		GenerateRandomPrefabs(10, 30, DiamondBlockPrefabs_, 0, 0, 0, HeightOffsetDown);
-		GenerateRandomPrefabs(20, 30, ClayLakePrefabs_, 0, 0, 0, HeightOffsetDown);
+		GenerateRandomPrefabs(2, 4, MountainPrefabs, 0, 0, Height - HeightOffsetDown - 12, HeightOffsetDown - 12);
+		GenerateRandomPrefabs(80, 140, GoldBlockPrefabs, 0, 0, 0, HeightOffsetDown);
+		GenerateRandomPrefabs(10, 30, DiamondBlockPrefabs, 0, 0, 0, HeightOffsetDown);
+		GenerateRandomPrefabs(20, 30, ClayLakePrefabs, 0, 0, 0, HeightOffsetDown);
 		GenerateRandomPrefabs(0, 2, OilLakesPrefabs, 0, 0, 0, HeightOffsetDown);
 		GenerateRandomPrefabs(2, 5, OilWellPrefabs, 0, 0, Height - HeightOffsetDown + 20, 0);
-		GenerateRandomPrefabs(40, 100, CastlePrefabs_, 0, 0, 0, HeightOffsetDown);
-		GenerateRandomPrefabs(1, 1, PyramidPrefabs_, 0, 0, Height - HeightOffsetDown - 34, HeightOffsetDown - 34);
+		GenerateRandomPrefabs(40, 100, CastlePrefabs, 0, 0, 0, HeightOffsetDown);
+		GenerateRandomPrefabs(1, 1, PyramidPrefabs, 0, 0, Height - HeightOffsetDown - 34, HeightOffsetDown - 34);
 	}
 	private float BlockLogicTimer = 0.2f;
 
@@ -411,7 +411,7 @@ public class GameManager : MonoBehaviour
 			&& Random.Range(0, 1000) > 998)
 		{
 			RemoveAllEmptyIndexFromAllEnemiesList();
-			GameObject CurrenEnemy = Instantiate(EnemyPrefab, CellWorldPos, Quaternion.identity, EnemiesContainer.transform);
+			GameObject CurrentEnemy = Instantiate(EnemyPrefab, CellWorldPos, Quaternion.identity, EnemiesContainer.transform);
 
 			int RandomNoForEnemyVariant;
 
@@ -424,10 +424,10 @@ public class GameManager : MonoBehaviour
 				RandomNoForEnemyVariant = 1;
 			}
 
-			CurrenEnemy.GetComponent<EnemyScript>().EnemyVariant = RandomNoForEnemyVariant;
-			CurrenEnemy.name = "Enemy Variant(" + CurrenEnemy.GetComponent<EnemyScript>().EnemyVariant + ")";
+			CurrentEnemy.GetComponent<EnemyScript>().EnemyVariant = RandomNoForEnemyVariant;
+			CurrentEnemy.name = "Enemy Variant(" + CurrentEnemy.GetComponent<EnemyScript>().EnemyVariant + ")";
 
-			AllEnemies.Add(CurrenEnemy);
+			AllEnemies.Add(CurrentEnemy);
 		}
 	}
 	private void CycleBlocks(int i, int j, Vector3 CellWorldPos, Vector3 DispToPlayer)
@@ -451,7 +451,7 @@ public class GameManager : MonoBehaviour
 			}
 		}
 
-		bool CanFindLava = false, CanFindFlammable = false, CanFindBlast = false;
+		bool CanFindWater = false, CanFindFire = false, CanFindBlast = false;
 
 		if (DispToPlayer.magnitude < 10)
 		{
@@ -480,13 +480,13 @@ public class GameManager : MonoBehaviour
 						{
 							if (k == 0 && l == 1)
 							{
-								CanFindLava = true;
+								CanFindWater = true;
 							}
 						}
 
 						if (BlockArrays[i + k].Blocks[j + l].GetIsOnFire())
 						{
-							CanFindFlammable = true;
+							CanFindFire = true;
 						}
 						if (BlockArrays[i + k].Blocks[j + l].GetBlockType() == 9)
 						{
@@ -511,7 +511,7 @@ public class GameManager : MonoBehaviour
 
 			if (BlockArrays[i].Blocks[j].GetIsOnFire())
 			{
-				if (CanFindLava)
+				if (CanFindWater)
 				{
 					BlockArrays[i].Blocks[j].SetIsOnFire(false);
 
@@ -529,7 +529,7 @@ public class GameManager : MonoBehaviour
 					}
 				}
 			}
-			if (CanFindFlammable)
+			if (CanFindFire)
 			{
 				if (BlockArrays[i].Blocks[j].GetIsFlammable())
 				{

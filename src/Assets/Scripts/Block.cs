@@ -4,7 +4,7 @@ using UnityEngine;
 public class Block
 {
     public Vector2Int BlockPos;
-    int BlockType; // 0 = air, 1 = soil, 2 = wood, 3 = rock, 4 = steel, 5 = sand, 6 = fuel 7 = grauvelt 8 = palisade, 9 = fuelpump, 10 = void, 11 = concrete, 12 = snow
+    int BlockType; // 0 = air, 1 = soil, 2 = wood, 3 = rock, 4 = water, 5 = sand, 6 = fuel 7 = grauvelt 8 = palisade, 9 = blast, 10 = void, 11 = gold, 12 = lava
     float BlockHardness;
     bool IsFlammable;
     bool IsOnFire;

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class RagdollTimer : MonoBehaviour
 {
-    private float TheRagdollTimer = 20f;
+    private float DespawnTimer = 20f;
     private float RagdollLogicTimer = 0.01f;
 
     public bool HasEnabledRagdollTimer = false;
@@ -28,8 +28,8 @@ public class RagdollTimer : MonoBehaviour
         {
             if (HasDespawnTimer)
             {
-                TheRagdollTimer-=Time.deltaTime; //Die eventually
-                if (TheRagdollTimer<=0)
+                DespawnTimer-=Time.deltaTime; //Die eventually
+                if (DespawnTimer<=0)
                 {
                     Destroy(gameObject);
                 }
