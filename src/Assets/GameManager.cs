@@ -224,9 +224,6 @@ public class GameManager : MonoBehaviour
 
 			for (j = 0; j < Height; j++)
 			{
-				BlockArrays[i].Blocks[j] = new Block();
-				BlockArrays[i].Blocks[j].BlockPos = new Vector2Int(i, j);
-
 				BlockArrays[i].Blocks[j] = SetBlock(i, j);
 
 				UpdateTile(BlockArrays, i, j);

@@ -183,7 +183,7 @@ public class EnemyScript : MonoBehaviour
 
         for (int i = 0; i <= RandomGoldAmount; i++)
         {
-            GameObject Gold = Instantiate(GoldPickupPrefab, transform.position, Quaternion.identity);
+            Instantiate(GoldPickupPrefab, transform.position, Quaternion.identity);
         }
 
         GameManager.GetComponent<GameManager>().AllEnemies.Remove(gameObject);
